@@ -1,13 +1,10 @@
 using BepInEx;
-using BepInEx.Configuration;
 using R2API;
 using R2API.Utils;
 using RoR2;
 using System;
 using UnityEngine;
 using RoR2.Stats;
-using RoR2.Achievements;
-using EntityStates;
 
 namespace BriviTix
 {

@@ -1,16 +1,11 @@
 using System;
 using BepInEx;
-using BepInEx.Configuration;
 using R2API;
 using R2API.Utils;
 using RoR2;
-using RoR2.Achievements;
-using RoR2.EntitlementManagement;
-using RoR2.Items;
 using RoR2.Stats;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.Networking;
 
 namespace BriviTix
 {

@@ -1,13 +1,10 @@
 using System;
 using BepInEx;
-using EntityStates;
 using UnityEngine;
 using RoR2;
 using R2API;
 using R2API.Utils;
 using UnityEngine.AddressableAssets;
-using UnityEngine.Networking;
-using RoR2.Audio;
 using RoR2.Stats;
 using UnityEngine.Rendering;
 

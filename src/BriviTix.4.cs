@@ -1,17 +1,12 @@
 using BepInEx;
-using MonoMod.RuntimeDetour;
 using R2API;
-using R2API.Networking.Interfaces;
 using R2API.Utils;
 using RoR2;
 using RoR2.Stats;
-using RoR2.Projectile;
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.AddressableAssets;
-using MonoMod.RuntimeDetour.HookGen;
 using System.Reflection.Emit;
 
 namespace BriviTix

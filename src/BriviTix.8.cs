@@ -5,7 +5,6 @@ using RoR2;
 using R2API;
 using R2API.Utils;
 using UnityEngine;
-using UnityEngine.Networking;
 using RoR2.Stats;
 
 

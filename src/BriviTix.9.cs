@@ -6,8 +6,6 @@ using UnityEngine;
 using UnityEngine.AddressableAssets;
 using Path = System.IO.Path;
 using RoR2;
-using EntityStates;
-using RoR2.Skills;
 using Object = UnityEngine.Object;
 
 namespace BriviTix
