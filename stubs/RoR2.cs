@@ -167,7 +167,6 @@ namespace RoR2 {
 
 		public static SkinDefParams FromSkinDef(SkinDef skinDef) {
 			return new SkinDefParams {
-				name = skinDef.name + "Params",
 				gameObjectActivations = skinDef.gameObjectActivations,
 				rendererInfos = skinDef.rendererInfos,
 				meshReplacements = skinDef.meshReplacements,
