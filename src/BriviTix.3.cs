@@ -554,6 +554,9 @@ namespace BriviTix
 				// Find the material of the default skin
 				Material materialOrangeEngiTurretRefraction = ExtractMaterial(engiController.skins[1].runtimeSkin.rendererInfoTemplates[2]);
 
+				// Base refraction color: Orange
+				materialOrangeEngiTurretRefraction.color = new Color(0.8f,0.6f,0.55f,1f);
+
 				SkinDefInfo skinInfoEngiTurret2	= new SkinDefInfo();
 				skinInfoEngiTurret2.Icon			= Skins.CreateSkinIcon(new Color(1f, 0.7f, 0.4f, 1f), new Color(0f, 1f, 0f, 1f),
 																	   new Color(1f, 0.7f, 0.4f, 1f), new Color(0.8f, 0.5f, 0.3f, 1f));
@@ -598,8 +601,8 @@ namespace BriviTix
 				{
 					new CharacterModel.RendererInfo
 					{
-						// The engineer's own material is tinted with the same colour as the first
-						// turret's material.
+						// The engineer's own material is tinted with the same colour as both turrets'
+						// materials.
 						defaultMaterial = materialOrangeEngi,
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,

@@ -116,19 +116,19 @@ namespace BriviTix.Tests {
 		[Fact]
 		public void EngineerOutfitsReskinBothTurretBodies() {
 			Start();
-			profile.completedEclipseLevels["EngiBody"] = 3;
+			profile.completedEclipseLevels["EngiBody"] = 5;
 			OpenCharacterSelect();
 
-			SkinDef orange = SkinsOf(BodyCatalog.FindBodyPrefab("EngiBody")).Last();
-			Assert.Equal("TEROSKIN_ENGINEER_ORANGE", orange.nameToken);
+			SkinDef orange = SkinsOf(BodyCatalog.FindBodyPrefab("EngiBody")).Single(skin => skin.nameToken == "TEROSKIN_ENGINEER_ORANGE");
 			SkinDef.MinionSkinTemplate[] turrets = orange.baseSkins[0].runtimeSkin.minionSkinTemplates;
 			Assert.Equal(2, orange.minionSkinReplacements.Length);
 			for (int i = 0; i < turrets.Length; i++) {
 				GameObject turret = BodyCatalog.GetBodyPrefab(turrets[i].minionBodyIndex);
 				SkinDef[] turretSkins = SkinsOf(turret);
-				Assert.Equal(StockSkins.Length + 1, turretSkins.Length);
+				Assert.Equal(StockSkins.Length + 2, turretSkins.Length);
 				Assert.Same(turret, orange.minionSkinReplacements[i].minionBodyPrefab);
-				Assert.Same(turretSkins.Last(), orange.minionSkinReplacements[i].minionSkin);
+				Assert.Same(turretSkins[StockSkins.Length], orange.minionSkinReplacements[i].minionSkin);
+				Assert.All(turretSkins.Skip(StockSkins.Length), skin => Assert.NotEqual(GameContent.stockColor, skin.rendererInfos[0].defaultMaterial.color));
 			}
 		}
 
