@@ -249,7 +249,7 @@ namespace BriviTix
                     GameObject gameObject = component.gameObject;
                     // This outfit builds on the second skin, so the controller must hold at least
                     // two skins. The first skin serves only as a source of one material here.
-                    Material mat1 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat1 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[1]);
                     mat1.color = new Color(0.9f, 0.65f, 0.65f);
                     Material mat2 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[2]);
                     mat2.color = Color.yellow;

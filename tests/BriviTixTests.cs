@@ -66,12 +66,18 @@ namespace BriviTix.Tests {
 			Start();
 			profile.completedEclipseLevels["HuntressBody"] = 5;
 			profile.completedEclipseLevels["Bandit2Body"] = 2;
+			profile.completedEclipseLevels["ChefBody"] = 5;
 			OpenCharacterSelect();
 
 			string[] expected = StockSkins.Concat(new[] { "TEROSKIN_HUNTRESS_PURPLE", "TEROSKIN_HUNTRESS_RUSTIC" }).ToArray();
 			Assert.Equal(expected, TokensOf("HuntressBody"));
 			Assert.Equal(expected, Tokens(BodyCatalog.FindBodyPrefab("HuntressBody").GetComponentInChildren<ModelSkinController>().skins));
 			Assert.Equal(StockSkins, TokensOf("Bandit2Body"));
+
+			// The Chef's Steampunk outfit builds on the second skin but takes its first surface from the first.
+			SkinDef[] chef = SkinsOf(BodyCatalog.FindBodyPrefab("ChefBody"));
+			Material source = AssetAsyncReferenceManager<Material>.LoadAsset(chef[0].runtimeSkin.rendererInfoTemplates[1].materialReference.address).WaitForCompletion();
+			Assert.Same(source.mainTexture, chef.Single(skin => skin.nameToken == "TEROSKIN_CHEF_STEAMPUNK").rendererInfos[0].defaultMaterial.mainTexture);
 		}
 
 		[Fact]
