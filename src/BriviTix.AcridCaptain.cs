@@ -27,8 +27,8 @@ namespace BriviTix
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
             // The check reads only the first local user's progress, so that user must already
             // exist when this runs.
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 3)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 3)
             {
                 // Each variant owns its own slot in HaveGrantedSkins: 36 to 39 for CrocoBody and
                 // 40 to 43 for CaptainBody. Two variants must never share a slot.
@@ -239,8 +239,8 @@ namespace BriviTix
             GameObject bodyPrefab = BodyCatalog.FindBodyPrefab("CrocoBody");
             LocalUser localUser = LocalUserManager.GetFirstLocalUser();
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 5)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 5)
             {
                 HaveGrantedSkins[38] = true;
 
@@ -329,8 +329,8 @@ namespace BriviTix
             GameObject bodyPrefab = BodyCatalog.FindBodyPrefab("CrocoBody");
             LocalUser localUser = LocalUserManager.GetFirstLocalUser();
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 7)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 7)
             {
                 HaveGrantedSkins[39] = true;
 
@@ -420,8 +420,8 @@ namespace BriviTix
             GameObject bodyPrefab = BodyCatalog.FindBodyPrefab("CaptainBody");
             LocalUser localUser = LocalUserManager.GetFirstLocalUser();
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 3)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 3)
             {
                 HaveGrantedSkins[40] = true;
 
@@ -615,8 +615,8 @@ namespace BriviTix
             GameObject bodyPrefab = BodyCatalog.FindBodyPrefab("CaptainBody");
             LocalUser localUser = LocalUserManager.GetFirstLocalUser();
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 5)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 5)
             {
                 HaveGrantedSkins[42] = true;
 
@@ -733,8 +733,8 @@ namespace BriviTix
             GameObject bodyPrefab = BodyCatalog.FindBodyPrefab("CaptainBody");
             LocalUser localUser = LocalUserManager.GetFirstLocalUser();
             SurvivorDef survivor = SurvivorCatalog.FindSurvivorDefFromBody(bodyPrefab);
-            int num = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
-            if (num >= 7)
+            int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivor);
+            if (eclipseLevel >= 7)
             {
                 HaveGrantedSkins[43] = true;
 
