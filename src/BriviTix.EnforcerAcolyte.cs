@@ -32,13 +32,13 @@ namespace BriviTix
             {
                 // Only the first local user's progress is checked. Everything below assumes that
                 // this user exists.
-                LocalUser profilUser = LocalUserManager.GetFirstLocalUser();
+                LocalUser localUser = LocalUserManager.GetFirstLocalUser();
                 SurvivorDef sDef = SurvivorCatalog.FindSurvivorDefFromBody(targetPrefab);
                
-                int porcentajeVictorias = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(profilUser, sDef);
+                int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, sDef);
                 // Completed eclipse level must be at least 7. For example, 7 unlocks the skin and
                 // 6 does not.
-                if (porcentajeVictorias >= 7)
+                if (eclipseLevel >= 7)
                 {
                     // The granted flag is set before any renderer or material work. If a later
                     // step throws, slot 75 still reads as granted.
@@ -46,7 +46,7 @@ namespace BriviTix
                     // Inactive renderers are included, so the indices used below count hidden
                     // parts as well. The model must have at least 10 renderers, because indices 0
                     // to 9 are used.
-                    Renderer[] anims = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
+                    Renderer[] renderers = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
                     // The skin controller must exist in the prefab's children. Its skins must
                     // include index 1, and skin 1 must have at least four renderer templates.
                     ModelSkinController skinController = targetPrefab.GetComponentInChildren<ModelSkinController>();
@@ -82,70 +82,70 @@ namespace BriviTix
                                 defaultMaterial = skin0,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[4]
+                                renderer = renderers[4]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[5]
+                                renderer = renderers[5]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[1]
+                                renderer = renderers[1]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[2]
+                                renderer = renderers[2]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[3]
+                                renderer = renderers[3]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[6]
+                                renderer = renderers[6]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[7]
+                                renderer = renderers[7]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[8]
+                                renderer = renderers[8]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[9]
+                                renderer = renderers[9]
                                 },
                                                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[0]
+                                renderer = renderers[0]
                                 },
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[0],
@@ -182,19 +182,19 @@ namespace BriviTix
             }
             if (targetPrefab != null)
             {
-                LocalUser profilUser = LocalUserManager.GetFirstLocalUser();
+                LocalUser localUser = LocalUserManager.GetFirstLocalUser();
                 SurvivorDef sDef = SurvivorCatalog.FindSurvivorDefFromBody(targetPrefab);
-                int winCount = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(profilUser, sDef);
+                int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, sDef);
                 // Completed eclipse level must be at least 3. For example, 3 unlocks the skin and
                 // 2 does not.
-                if (winCount >= 3)
+                if (eclipseLevel >= 3)
                 {
                     // The granted flag is set before any renderer or material work. If a later
                     // step throws, slot 76 still reads as granted.
                     HaveGrantedSkins[76] = true;
                     // Inactive renderers are included, so the indices below count hidden parts
                     // too. The model must have at least 26 renderers, because index 25 is used.
-                    Renderer[] anims = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
+                    Renderer[] renderers = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
                     ModelSkinController skinController = targetPrefab.GetComponentInChildren<ModelSkinController>();
                     GameObject root = skinController.gameObject;
                    
@@ -230,42 +230,42 @@ namespace BriviTix
                                 defaultMaterial = skin1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[2]
+                                renderer = renderers[2]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[19]
+                                renderer = renderers[19]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[24]
+                                renderer = renderers[24]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[18]
+                                renderer = renderers[18]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[25]
+                                renderer = renderers[25]
                                 },                             
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin0,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[1]
+                                renderer = renderers[1]
                                 }                                                      
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[0],
@@ -301,21 +301,21 @@ namespace BriviTix
             }
             if (targetPrefab != null)
             {
-                LocalUser profilUser = LocalUserManager.GetFirstLocalUser();
+                LocalUser localUser = LocalUserManager.GetFirstLocalUser();
                 SurvivorDef sDef = SurvivorCatalog.FindSurvivorDefFromBody(targetPrefab);
                 // The stats are read from the first local user's profile, so that user and profile
                 // must exist.
-                StatSheet ss = profilUser.userProfile.statSheet;
+                StatSheet statSheet = localUser.userProfile.statSheet;
                 // Counts start at 0, so a missing or unreadable stat is treated as no waves
                 // reached.
-                ulong cntAttempts = 0;
-                ulong cntAttempts2 = 0;
+                ulong highestWaveNormal = 0;
+                ulong highestWaveHard = 0;
                 // Both reads share one try block. If the first throws, neither count is set, and
                 // both keep their value of 0.
                 try
                 {
-                    cntAttempts = ss.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "AcolyteBody");
-                    cntAttempts2 = ss.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "AcolyteBody");
+                    highestWaveNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "AcolyteBody");
+                    highestWaveHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "AcolyteBody");
                 }
                 catch(Exception ex){ }
                 
@@ -323,14 +323,14 @@ namespace BriviTix
                 // Either wave record is enough, and both must pass strictly. For example, a best
                 // normal wave of 51 unlocks the skin, while 50 on both modes does not. If the stat
                 // lookup threw, both stay 0 and the skin stays locked.
-                if (cntAttempts > 50 || cntAttempts2 > 50)
+                if (highestWaveNormal > 50 || highestWaveHard > 50)
                 {
                     // The granted flag is set before any renderer or material work. If a later
                     // step throws, slot 77 still reads as granted.
                     HaveGrantedSkins[77] = true;
                     // Inactive renderers are included, so the indices below count hidden parts
                     // too. The model must have at least 26 renderers, because index 25 is used.
-                    Renderer[] anims = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
+                    Renderer[] renderers = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
                     ModelSkinController skinController = targetPrefab.GetComponentInChildren<ModelSkinController>();
                     GameObject root = skinController.gameObject;
 
@@ -366,42 +366,42 @@ namespace BriviTix
                                 defaultMaterial = skin1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[2]
+                                renderer = renderers[2]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[19]
+                                renderer = renderers[19]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[24]
+                                renderer = renderers[24]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[18]
+                                renderer = renderers[18]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[25]
+                                renderer = renderers[25]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin0,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[1]
+                                renderer = renderers[1]
                                 }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[0],
@@ -437,19 +437,19 @@ namespace BriviTix
             }
             if (targetPrefab != null)
             {
-                LocalUser profilUser = LocalUserManager.GetFirstLocalUser();
+                LocalUser localUser = LocalUserManager.GetFirstLocalUser();
                 SurvivorDef sDef = SurvivorCatalog.FindSurvivorDefFromBody(targetPrefab);
-                int porcentajeVictorias = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(profilUser, sDef);
+                int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, sDef);
                 // Completed eclipse level must be at least 5. For example, 5 unlocks the skin and
                 // 4 does not.
-                if (porcentajeVictorias >= 5)
+                if (eclipseLevel >= 5)
                 {
                     // The granted flag is set before any renderer or material work. If a later
                     // step throws, slot 78 still reads as granted.
                     HaveGrantedSkins[78] = true;
                     // Inactive renderers are included, so the indices below count hidden parts
                     // too. The model must have at least 26 renderers, because index 25 is used.
-                    Renderer[] anims = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
+                    Renderer[] renderers = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
                     ModelSkinController skinController = targetPrefab.GetComponentInChildren<ModelSkinController>();
                     GameObject root = skinController.gameObject;
 
@@ -488,49 +488,49 @@ namespace BriviTix
                                 defaultMaterial = skin1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[0]
+                                renderer = renderers[0]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[2]
+                                renderer = renderers[2]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[19]
+                                renderer = renderers[19]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[24]
+                                renderer = renderers[24]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin4,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[18]
+                                renderer = renderers[18]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin4,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[25]
+                                renderer = renderers[25]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin0,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[1]
+                                renderer = renderers[1]
                                 }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[0],
@@ -566,19 +566,19 @@ namespace BriviTix
             }
             if (targetPrefab != null)
             {
-                LocalUser profilUser = LocalUserManager.GetFirstLocalUser();
+                LocalUser localUser = LocalUserManager.GetFirstLocalUser();
                 SurvivorDef sDef = SurvivorCatalog.FindSurvivorDefFromBody(targetPrefab);
-                int porcentajeVictorias = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(profilUser, sDef);
+                int eclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, sDef);
                 // Completed eclipse level must be at least 7. For example, 7 unlocks the skin and
                 // 6 does not.
-                if (porcentajeVictorias >= 7)
+                if (eclipseLevel >= 7)
                 {
                     // The granted flag is set before any renderer or material work. If a later
                     // step throws, slot 79 still reads as granted.
                     HaveGrantedSkins[79] = true;
                     // Inactive renderers are included, so the indices below count hidden parts
                     // too. The model must have at least 26 renderers, because index 25 is used.
-                    Renderer[] anims = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
+                    Renderer[] renderers = targetPrefab.GetComponentsInChildren<Renderer>(includeInactive: true);
                     ModelSkinController skinController = targetPrefab.GetComponentInChildren<ModelSkinController>();
                     GameObject root = skinController.gameObject;
 
@@ -615,49 +615,49 @@ namespace BriviTix
                                 defaultMaterial = skin1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[0]
+                                renderer = renderers[0]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[2]
+                                renderer = renderers[2]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[19]
+                                renderer = renderers[19]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin3,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[24]
+                                renderer = renderers[24]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin4,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[18]
+                                renderer = renderers[18]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin4,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[25]
+                                renderer = renderers[25]
                                 },
                                 new CharacterModel.RendererInfo
                                 {
                                 defaultMaterial = skin0,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = anims[1]
+                                renderer = renderers[1]
                                 }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[0],
