@@ -35,12 +35,12 @@ namespace BriviTix
 
                 // This is the highest tier the first local user has cleared with this survivor. It
                 // needs a local user to exist, because the result is read without a null check.
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
 
 
                 // Tier 3 or above unlocks this outfit. Tiers 5 and 7 unlock the later outfits in
                 // the same way, so one clear can grant several at once.
-                if (clearedEclipsLevel >= 3)
+                if (clearedEclipseLevel >= 3)
                 {
                     // The flag is set before any of the building below runs, so it stays true even
                     // if a later step throws. Each outfit owns one fixed slot from 60 to 67, and
@@ -51,16 +51,16 @@ namespace BriviTix
                     // then depend only on the prefab hierarchy order, not on what happens to be
                     // enabled, and the RendererInfo entries below pick renderers by those
                     // positions.
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // The material comes from the base skin's renderer template at the given index
                     // and is tinted before it goes into the new skin. Changing the index changes
                     // which surface of the outfit is recoloured.
-                    Material mat1 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    Material mat1 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     mat1.color = new Color(0.6f, 0.7f, 0.8f);
-                    Material mat2 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat2 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     mat2.color = new Color(0.6f, 0.7f, 0.8f);
                     CharacterModel.RendererInfo[] rendererInfosSlate = new CharacterModel.RendererInfo[]
                     {
@@ -72,14 +72,14 @@ namespace BriviTix
                             defaultMaterial = mat1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[2]
+                            renderer = renderers[2]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -90,7 +90,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[0]
+                            skinController.skins[0]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosSlate,
@@ -114,7 +114,7 @@ namespace BriviTix
                     // This must run after AddSkinToCharacter. It stores the controller's current
                     // skins array, which by then includes the new skin, as this body's entry in
                     // SkinCatalog.skinsByBody. Lookups by body index then list the new outfit too.
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -160,15 +160,15 @@ namespace BriviTix
                 {
                     HaveGrantedSkins[61] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // Materials come from the first base skin's templates 0 and 2, the same slots
                     // the slate outfit uses.
-                    Material mat1 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    Material mat1 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     mat1.color = new Color(0.9f, 0.65f, 0.2f);
-                    Material mat2 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat2 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     mat2.color = new Color(0.9f, 0.65f, 0.2f);
                     CharacterModel.RendererInfo[] rendererInfosLegacy = new CharacterModel.RendererInfo[]
                     {
@@ -177,14 +177,14 @@ namespace BriviTix
                             defaultMaterial = mat1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[2]
+                            renderer = renderers[2]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -195,7 +195,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[0]
+                            skinController.skins[0]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosLegacy,
@@ -212,7 +212,7 @@ namespace BriviTix
 
                     // The catalog entry is refreshed after the add so the gold Chef outfit shows
                     // up in lookups by body index.
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -236,22 +236,22 @@ namespace BriviTix
 
                 SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(survivorBodyPrefab);
 
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
      
                 // Tier 5 or above unlocks this outfit.
-                if (clearedEclipsLevel >= 5)
+                if (clearedEclipseLevel >= 5)
                 {
                     HaveGrantedSkins[62] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // This outfit builds on the second skin, so the controller must hold at least
                     // two skins. The first skin serves only as a source of one material here.
-                    Material mat1 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat1 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[1]);
                     mat1.color = new Color(0.9f, 0.65f, 0.65f);
-                    Material mat2 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat2 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[2]);
                     mat2.color = Color.yellow;
                     CharacterModel.RendererInfo[] rendererInfosSteampunk = new CharacterModel.RendererInfo[]
                     {
@@ -260,14 +260,14 @@ namespace BriviTix
                             defaultMaterial = mat1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[2]
+                            renderer = renderers[2]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -278,7 +278,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[1]
+                            skinController.skins[1]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosSteampunk,
@@ -295,7 +295,7 @@ namespace BriviTix
 
                     // This refresh also runs after the add, so each unlocked Chef outfit ends up
                     // in the stored array.
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -318,21 +318,21 @@ namespace BriviTix
 
                 SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(survivorBodyPrefab);
 
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
 
                 // Tier 7 or above unlocks this outfit.
-                if (clearedEclipsLevel >= 7)
+                if (clearedEclipseLevel >= 7)
                 {
                     HaveGrantedSkins[63] = true;
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // Both materials come from the second base skin, matching the BaseSkins entry
                     // below.
-                    Material mat1 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[0]);
+                    Material mat1 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[0]);
                     mat1.color = new Color(1f, 0.4f, 0, 4);
-                    Material mat2 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat2 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[2]);
                     mat2.color = new Color(1f, 0.4f, 0, 4);
                     CharacterModel.RendererInfo[] rendererInfosSteampunk = new CharacterModel.RendererInfo[]
                     {
@@ -341,14 +341,14 @@ namespace BriviTix
                             defaultMaterial = mat1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[2]
+                            renderer = renderers[2]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -359,7 +359,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[1]
+                            skinController.skins[1]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosSteampunk,
@@ -376,7 +376,7 @@ namespace BriviTix
 
                     // The stored array now includes every Chef outfit that was added before this
                     // point.
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -400,28 +400,28 @@ namespace BriviTix
 
                 SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(survivorBodyPrefab);
 
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
 
 
                 // Tier 3 or above unlocks the first Operator outfit.
-                if (clearedEclipsLevel >= 3)
+                if (clearedEclipseLevel >= 3)
                 {
                     HaveGrantedSkins[64] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
-                    Material mat7 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
+                    Material mat7 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     mat7.color = Color.red;
-                    Material mat8 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat8 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[1]);
                     mat8.color = Color.red;
-                    Material mat4 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat4 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     mat4.color = Color.red;
                     // The base texture is replaced with a fresh 10 by 10 texture. The surface then
                     // shows the red tint instead of the base skin's texture detail.
                     mat4.mainTexture = new Texture2D(10, 10);
-                    Material mat5 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[3]);
+                    Material mat5 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[3]);
                     mat5.color = Color.red;
                     mat5.mainTexture = new Texture2D(10, 10);
                     CharacterModel.RendererInfo[] rendererInfosRed = new CharacterModel.RendererInfo[]
@@ -431,28 +431,28 @@ namespace BriviTix
                             defaultMaterial = mat7,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[7]
+                            renderer = renderers[7]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat8,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[8]
+                            renderer = renderers[8]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[4]
+                            renderer = renderers[4]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[5]
+                            renderer = renderers[5]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -463,7 +463,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[0]
+                            skinController.skins[0]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosRed,
@@ -480,7 +480,7 @@ namespace BriviTix
                     // skin has been added.
                     Skins.AddSkinToCharacter(survivorBodyPrefab, skinDef);
 
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -520,20 +520,20 @@ namespace BriviTix
                 {
                     HaveGrantedSkins[65] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
-                    Material mat7 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
+                    Material mat7 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     mat7.color = Color.yellow;
-                    Material mat8 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat8 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[1]);
                     mat8.color = Color.yellow;
-                    Material mat4 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat4 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     mat4.color = Color.yellow;
                     // As in the red outfit, the texture swap lets the yellow tint take over this
                     // surface.
                     mat4.mainTexture = new Texture2D(10, 10);
-                    Material mat5 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[3]);
+                    Material mat5 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[3]);
                     mat5.color = Color.yellow;
                     mat5.mainTexture = new Texture2D(10, 10);
                     CharacterModel.RendererInfo[] rendererInfosGold = new CharacterModel.RendererInfo[]
@@ -543,28 +543,28 @@ namespace BriviTix
                             defaultMaterial = mat7,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[7]
+                            renderer = renderers[7]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat8,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[8]
+                            renderer = renderers[8]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[4]
+                            renderer = renderers[4]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[5]
+                            renderer = renderers[5]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -575,7 +575,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[0]
+                            skinController.skins[0]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosGold,
@@ -590,7 +590,7 @@ namespace BriviTix
 
                     Skins.AddSkinToCharacter(survivorBodyPrefab, skinDef);
 
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -613,29 +613,29 @@ namespace BriviTix
 
                 SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(survivorBodyPrefab);
 
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
 
                 // Tier 5 or above unlocks this outfit.
-                if (clearedEclipsLevel >= 5)
+                if (clearedEclipseLevel >= 5)
                 {
                     HaveGrantedSkins[66] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // Three of the four materials come from the second skin, and the last one
                     // comes from the first skin.
-                    Material mat7 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[0]);
+                    Material mat7 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[0]);
                     mat7.color = new Color(0.3f, 1f, 0.3f);
-                    Material mat8 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat8 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
                     mat8.color = new Color(0.5f, 1f, 0.5f);
-                    Material mat4 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat4 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[2]);
                     mat4.color = Color.green;
                     // The texture swap makes these surfaces show the green tint rather than the
                     // base artwork.
                     mat4.mainTexture = new Texture2D(10, 10);
-                    Material mat5 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[3]);
+                    Material mat5 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[3]);
                     mat5.color = Color.green;
                     mat5.mainTexture = new Texture2D(10, 10);
                     CharacterModel.RendererInfo[] rendererInfosGold = new CharacterModel.RendererInfo[]
@@ -645,28 +645,28 @@ namespace BriviTix
                             defaultMaterial = mat7,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[7]
+                            renderer = renderers[7]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat8,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[8]
+                            renderer = renderers[8]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[4]
+                            renderer = renderers[4]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[5]
+                            renderer = renderers[5]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -677,7 +677,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[1]
+                            skinController.skins[1]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosGold,
@@ -692,7 +692,7 @@ namespace BriviTix
 
                     Skins.AddSkinToCharacter(survivorBodyPrefab, skinDef);
 
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
@@ -715,31 +715,31 @@ namespace BriviTix
 
                 SurvivorDef survivorDef = SurvivorCatalog.FindSurvivorDefFromBody(survivorBodyPrefab);
 
-                int clearedEclipsLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
+                int clearedEclipseLevel = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(localUser, survivorDef);
 
                 
                 // Tier 7 or above unlocks this outfit.
-                if (clearedEclipsLevel >= 7)
+                if (clearedEclipseLevel >= 7)
                 {
                     HaveGrantedSkins[67] = true;
 
-                    Renderer[] rendererInfosCreated = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = survivorBodyPrefab.GetComponentsInChildren<Renderer>(true);
 
-                    ModelSkinController component = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
-                    GameObject gameObject = component.gameObject;
+                    ModelSkinController skinController = survivorBodyPrefab.GetComponentInChildren<ModelSkinController>();
+                    GameObject gameObject = skinController.gameObject;
                     // Materials are drawn from both base skins. Only the second one is listed as
                     // the base below.
-                    Material mat7 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    Material mat7 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     mat7.color = new Color(0.65f, 0.9f, 0.95f);
-                    Material mat8 = ExtractMaterial(component.skins[1].runtimeSkin.rendererInfoTemplates[1]);
+                    Material mat8 = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
                     // Here the texture is replaced before the tint is set. The two assignments
                     // touch different properties, so their order does not change the result.
                     mat8.mainTexture = new Texture2D(10, 10);
                     mat8.color = new Color(0.9f, 0.9f, 0.9f);
-                    Material mat4 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[2]);
+                    Material mat4 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     mat4.color = new Color(0.8f, 0.8f, 1f);
                     mat4.mainTexture = new Texture2D(10, 10);
-                    Material mat5 = ExtractMaterial(component.skins[0].runtimeSkin.rendererInfoTemplates[3]);
+                    Material mat5 = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[3]);
                     mat5.color = new Color(0.8f, 0.8f, 1f);
                     mat5.mainTexture = new Texture2D(10, 10);
                     CharacterModel.RendererInfo[] rendererInfosGold = new CharacterModel.RendererInfo[]
@@ -749,28 +749,28 @@ namespace BriviTix
                             defaultMaterial = mat7,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[7]
+                            renderer = renderers[7]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat8,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[8]
+                            renderer = renderers[8]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[4]
+                            renderer = renderers[4]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = mat5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = rendererInfosCreated[5]
+                            renderer = renderers[5]
                         },
                     };
                     SkinDefInfo skinDefInfo = new SkinDefInfo
@@ -781,7 +781,7 @@ namespace BriviTix
                         RootObject = gameObject,
                         BaseSkins = new SkinDef[]
                         {
-                            component.skins[1]
+                            skinController.skins[1]
                         },
                         GameObjectActivations = new SkinDef.GameObjectActivation[0],
                         RendererInfos = rendererInfosGold,
@@ -796,7 +796,7 @@ namespace BriviTix
 
                     Skins.AddSkinToCharacter(survivorBodyPrefab, skinDef);
 
-                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = component.skins;
+                    SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(survivorBodyPrefab)] = skinController.skins;
                 }
             }
         }
