@@ -8,14 +8,14 @@ using RoR2.Stats;
 
 namespace BriviTix
 {
-    public partial class BriviTix : BaseUnityPlugin // Define class BriviTix
+    public partial class BriviTix : BaseUnityPlugin
     {
         // add new skins like so!
         void AddDrifterGreen()
         {
             //Body prefab name for Drifter
             GameObject bodyPrefab = null;
-            int itemToReward = 68; // Item ID
+            int skinIndex = 68; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
@@ -41,10 +41,10 @@ namespace BriviTix
                 if (completedEclipse >= thresholdEclipse)
                 {
                     //Add to skin granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components (Goggles, Body)
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -85,14 +85,14 @@ namespace BriviTix
                                 defaultMaterial = drifterGooggleMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = drifterBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -124,7 +124,7 @@ namespace BriviTix
         {
             //Body prefab name for Drifter
             GameObject bodyPrefab = null;
-            int itemToReward = 69; // Item ID
+            int skinIndex = 69; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
@@ -166,10 +166,10 @@ namespace BriviTix
                 if (highestTowerWaveNormal > (ulong)thresholdWave || highestTowerWaveHard > (ulong)thresholdWave)
                 {
                     //Add to itme to granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer component (GoggleDark, Body)
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -207,14 +207,14 @@ namespace BriviTix
                                 defaultMaterial = drifterGooggleMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = drifterBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -241,7 +241,7 @@ namespace BriviTix
         {
             //Body prefab name for Drifter
             GameObject bodyPrefab = null;
-            int itemToReward = 70; // Item ID
+            int skinIndex = 70; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
@@ -264,10 +264,10 @@ namespace BriviTix
                 if (completedEclipse >= thresholdEclipse)
                 {
                     //Add to skin granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components (Goggles, Body)
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -304,14 +304,14 @@ namespace BriviTix
                                 defaultMaterial = drifterGooggleMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = drifterBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -338,7 +338,7 @@ namespace BriviTix
         {
             //Body prefab name for Drifter
             GameObject bodyPrefab = null;
-            int itemToReward = 71; // Item ID
+            int skinIndex = 71; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
@@ -360,10 +360,10 @@ namespace BriviTix
                 if (completedEclipse >= thresholdEclipse)
                 {
                     //Add to skin granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components (Goggles, Body)
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -404,14 +404,14 @@ namespace BriviTix
                                 defaultMaterial = drifterGooggleMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = drifterBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -438,7 +438,7 @@ namespace BriviTix
         {
             //Body prefab name for Enforcer
             GameObject bodyPrefab = null;
-            int itemToReward = 72; // Item ID
+            int skinIndex = 72; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
@@ -459,10 +459,10 @@ namespace BriviTix
                 if (completedEclipse >= thresholdEclipse)
                 {
                     //Add to skin granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -506,70 +506,70 @@ namespace BriviTix
                                 defaultMaterial = enforcerShotgunMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[4]
+                                renderer = renderers[4]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[5]
+                                renderer = renderers[5]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[6]
+                                renderer = renderers[6]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[7]
+                                renderer = renderers[7]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[8]
+                                renderer = renderers[8]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[9]
+                                renderer = renderers[9]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerMaskMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[0]
+                                renderer = renderers[0]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -595,7 +595,7 @@ namespace BriviTix
         {
             //Body prefab name for Enforcer
             GameObject bodyPrefab = null;
-            int itemToReward = 73; // Item ID
+            int skinIndex = 73; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
@@ -631,10 +631,10 @@ namespace BriviTix
                 if (highestTowerWaveNormal > (ulong)thresholdWave || highestTowerWaveHard > (ulong)thresholdWave)
                 {
                     //Add to itme to granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -673,70 +673,70 @@ namespace BriviTix
                                 defaultMaterial = enforcerShotgunMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[4]
+                                renderer = renderers[4]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[5]
+                                renderer = renderers[5]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[6]
+                                renderer = renderers[6]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[7]
+                                renderer = renderers[7]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[8]
+                                renderer = renderers[8]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[9]
+                                renderer = renderers[9]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerMaskMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[0]
+                                renderer = renderers[0]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -762,7 +762,7 @@ namespace BriviTix
         {
             //Body prefab name for Enforcer
             GameObject bodyPrefab = null;
-            int itemToReward = 74; // Item ID
+            int skinIndex = 74; // Index in HaveGrantedSkins
             try {
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
@@ -782,10 +782,10 @@ namespace BriviTix
                 if (completedEclipse >= thresholdEclipse)
                 {
                     //Add to skin granted list.
-                    HaveGrantedSkins[itemToReward] = true;
+                    HaveGrantedSkins[skinIndex] = true;
 
                     //Body model renderer components
-                    Renderer[] componentsInChildren = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                    Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
                     //Skin controller to get existing skin resources.
                     ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<RoR2.ModelSkinController>();
                     //Skin activation object to potentially apply.
@@ -822,70 +822,70 @@ namespace BriviTix
                                 defaultMaterial = enforcerShotgunMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[4]
+                                renderer = renderers[4]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerBodyMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[5]
+                                renderer = renderers[5]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[6]
+                                renderer = renderers[6]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[7]
+                                renderer = renderers[7]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[8]
+                                renderer = renderers[8]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerLegsMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[9]
+                                renderer = renderers[9]
                             },
                             new CharacterModel.RendererInfo
                             {
                                 defaultMaterial = enforcerMaskMaterial,
                                 defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = componentsInChildren[0]
+                                renderer = renderers[0]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
