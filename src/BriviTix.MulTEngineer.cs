@@ -19,8 +19,8 @@ namespace BriviTix
 			GameObject toolbotPrefab = BodyCatalog.FindBodyPrefab("ToolbotBody");
 
 			LocalUser firstLocalUser 	= LocalUserManager.GetFirstLocalUser();
-			SurvivorDef loaderSurvivorDef = SurvivorCatalog.FindSurvivorDefFromBody(toolbotPrefab);
-			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, loaderSurvivorDef);
+			SurvivorDef toolbotSurvivorDef = SurvivorCatalog.FindSurvivorDefFromBody(toolbotPrefab);
+			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, toolbotSurvivorDef);
 
 			// Completed tier 5 or higher grants the look, so tiers 0 to 4 add nothing.
 			if (beatenTier >= 5)
@@ -90,8 +90,8 @@ namespace BriviTix
 			GameObject toolbotPrefab = BodyCatalog.FindBodyPrefab("ToolbotBody");
 
 			LocalUser firstLocalUser 	= LocalUserManager.GetFirstLocalUser();
-			SurvivorDef loaderSurvivorDef = SurvivorCatalog.FindSurvivorDefFromBody(toolbotPrefab);
-			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, loaderSurvivorDef);
+			SurvivorDef toolbotSurvivorDef = SurvivorCatalog.FindSurvivorDefFromBody(toolbotPrefab);
+			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, toolbotSurvivorDef);
 
 			// The tier 7 look needs a higher completed tier than the tier 5 look on the same body,
 			// so a player at tier 7 or above gets both.
@@ -311,15 +311,15 @@ namespace BriviTix
 			StatSheet statSheetPlayer = firstLocalUser.userProfile.statSheet;
 			// Both counts default to zero, so a failed read below leaves the look ungranted
 			// instead of halting plugin setup.
-			ulong GetHighestInfTowerCompletionNormal = 0UL;
-			ulong GetHighestInfTowerCompletionHard = 0UL;
+			ulong highestInfTowerWaveNormal = 0UL;
+			ulong highestInfTowerWaveHard = 0UL;
 
 			// Any exception from either stat read is swallowed. If the first read throws, the
 			// second is never attempted, so both stay at zero.
 			try
         	{
-				GetHighestInfTowerCompletionNormal = statSheetPlayer.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "EngiBody");
-				GetHighestInfTowerCompletionHard = statSheetPlayer.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "EngiBody");
+				highestInfTowerWaveNormal = statSheetPlayer.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "EngiBody");
+				highestInfTowerWaveHard = statSheetPlayer.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "EngiBody");
 			}
 			catch(Exception)
 			{
@@ -328,7 +328,7 @@ namespace BriviTix
 			// The comparison is strict, so the wave reached must be at least 51 in either mode.
 			// Reaching exactly wave 50 does not qualify, for example normal 50 and hard 40 grant
 			// nothing.
-			if ((GetHighestInfTowerCompletionNormal > 50UL) || (GetHighestInfTowerCompletionHard > 50UL))
+			if ((highestInfTowerWaveNormal > 50UL) || (highestInfTowerWaveHard > 50UL))
 			{
 				HaveGrantedSkins[17] = true;
 				// Get engi stuff
@@ -482,8 +482,8 @@ namespace BriviTix
 			LocalUser firstLocalUser 	= LocalUserManager.GetFirstLocalUser();
 			// The survivor def is looked up from the engineer prefab here, whatever the local
 			// variable's name.
-			SurvivorDef loaderSurvivorDef = SurvivorCatalog.FindSurvivorDefFromBody(engiPrefab);
-			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, loaderSurvivorDef);
+			SurvivorDef survivorDefEngi = SurvivorCatalog.FindSurvivorDefFromBody(engiPrefab);
+			int beatenTier = EclipseRun.GetLocalUserSurvivorCompletedEclipseLevel(firstLocalUser, survivorDefEngi);
 
 			// This check shares threshold 5 with the MUL-T neon look, but it reads the engineer's
 			// completed tier.
