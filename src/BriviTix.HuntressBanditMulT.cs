@@ -71,7 +71,7 @@ namespace BriviTix
                 orangeMaterial.color = new Color(0.6f, 0.3f, 0.3f);
                 Material whiteMaterial = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
                 whiteMaterial.color = new Color(1.0f, 0.6f, 0.6f);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(1, 0.4f, 0.4f), new Color(0.5f, 1.0f, 1.0f), new Color(0.5f, 0.5f, 0.5f), new Color(0.6f, 0.3f, 0.3f)),
                     Name = "VeldavioSkinHuntressPink",
@@ -107,11 +107,11 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin4 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
                 // The params are built from the finished SkinDef, so this must come after
                 // CreateNewSkinDef and before the skin is added to the character.
-                huntressSkin4.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin4);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin4);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 // AddSkinToCharacter grows skinController.skins, so the catalog entry for this
                 // body is replaced with that array; without this the catalog keeps the shorter
                 // list and the new skin is not listed for the body.
@@ -145,7 +145,7 @@ namespace BriviTix
                 orangeMaterial.color = new Color(0.6f, 0.6f, 0.2f);
                 Material whiteMaterial = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
                 whiteMaterial.color = new Color(0.7f, 0.7f, 0.3f);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.5019608f, 0.4f, 0.1f), new Color(0.5f, 1.0f, 1.0f), new Color(0.5f, 0.5f, 0.5f), new Color(0.6f, 0.6f, 0.2f)),
                     Name = "VeldavioSkinHuntressRustic",
@@ -181,9 +181,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin5 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin5.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin5);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin5);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -210,7 +210,7 @@ namespace BriviTix
                 orangeMaterial.color = new Color(0.6f, 0.7f, 0.5f);
                 Material whiteMaterial = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
                 whiteMaterial.color = new Color(0.3f, 0.3f, 0.3f);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.2f, 0.2f, 0.2f), new Color(0.5f, 1.0f, 1.0f), new Color(0.5f, 0.5f, 0.5f), new Color(0.6f, 0.6f, 0.6f)),
                     Name = "VeldavioSkinHuntressStalker",
@@ -246,9 +246,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin6 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin6.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin6);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin6);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -278,7 +278,7 @@ namespace BriviTix
                 Material purpleMaterial = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[6]);
                 purpleMaterial.color = new Color(0.7f, 0.3f, 0.7f);
                 purpleMaterial.mainTexture = new Texture2D(10, 10);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.7f, 0.3f, 0.7f), new Color(0.6f, 0.6f, 0.6f), new Color(0.4f, 0.4f, 0.4f), new Color(0.6f, 0.2f, 0.6f)),
                     Name = "VeldavioSkinBanditPurple",
@@ -309,9 +309,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin4 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin4.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin4);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin4);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -347,7 +347,7 @@ namespace BriviTix
                 // they keep from their source templates.
                 purpleMaterial.color = new Color(0.8f, 0.8f, 0.8f);
                 purpleMaterial.mainTexture = new Texture2D(10, 10);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.8f, 0.8f, 0.8f), new Color(0.6f, 0.6f, 0.6f), new Color(0.4f, 0.4f, 0.4f), new Color(0.8f, 0.8f, 0.8f)),
                     Name = "VeldavioSkinBanditWhite",
@@ -376,9 +376,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin6 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin6.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin6);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin6);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -408,7 +408,7 @@ namespace BriviTix
                 whiteMaterial.color = new Color(0.5f, 0.5f, 0.5f);
                 Material orange2Material = ExtractMaterial(skinController.skins[1].runtimeSkin.rendererInfoTemplates[7]);
                 orange2Material.color = new Color(0.6f, 0.6f, 0.6f);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.3f, 0.3f, 0.3f), new Color(0.6f, 0.6f, 0.6f), new Color(0.2f, 0.2f, 0.2f), new Color(0.8f, 0.3f, 0.2f)),
                     Name = "VeldavioSkinBanditDevil",
@@ -458,9 +458,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin4 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin4.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin4);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin4);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -490,7 +490,7 @@ namespace BriviTix
                 Material gold2Material = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[7]);
                 gold2Material.color = new Color(0.8f, 0.7f, 0.2f);
                 gold2Material.mainTexture = new Texture2D(10, 10);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.7f, 0.7f, 0.7f), new Color(0.8f, 0.7f, 0.2f), new Color(0.3f, 0.3f, 0.3f), new Color(0.5f, 0.4f, 0.1f)),
                     Name = "VeldavioSkinBanditGolden",
@@ -540,9 +540,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin6 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin6.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin6);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin6);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -567,7 +567,7 @@ namespace BriviTix
                 // and the renderer index are separate lookups that are not tied together.
                 Material RedMaterial = ExtractMaterial(skinController.skins[0].runtimeSkin.rendererInfoTemplates[1]);
                 RedMaterial.color = new Color(0.8f, 0.3f, 0.3f);
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.8f, 0.3f, 0.3f), new Color(1.0f, 0.4f, 0.4f), new Color(1.0f, 0.4f, 0.4f), new Color(0.8f, 0.3f, 0.3f)),
                     Name = "VeldavioSkinMulTRed",
@@ -589,9 +589,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin4 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin4.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin4);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin4);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int)BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
@@ -623,7 +623,7 @@ namespace BriviTix
                 // Color.yellow is full red and green with no blue (1, 1, 0), which is brighter
                 // than the icon's yellows of 0.8 and 1.0 with some blue.
                 YellowMaterial.color = Color.yellow;
-                SkinDefInfo HuntressGreenSkinDef = new SkinDefInfo
+                SkinDefInfo skinDefInfo = new SkinDefInfo
                 {
                     Icon = Skins.CreateSkinIcon(new Color(0.8f, 0.8f, 0.2f), new Color(1.0f, 1.0f, 0.3f), new Color(1.0f, 1.0f, 0.3f), new Color(0.8f, 0.8f, 0.2f)),
                     Name = "VeldavioSkinMulTGold",
@@ -645,9 +645,9 @@ namespace BriviTix
                     ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[] { },
                     MinionSkinReplacements = new SkinDef.MinionSkinReplacement[] { }
                 };
-                SkinDef huntressSkin6 = Skins.CreateNewSkinDef(HuntressGreenSkinDef);
-                huntressSkin6.skinDefParams = SkinDefParams.FromSkinDef(huntressSkin6);
-                Skins.AddSkinToCharacter(sourceBody, huntressSkin6);
+                SkinDef skinDef = Skins.CreateNewSkinDef(skinDefInfo);
+                skinDef.skinDefParams = SkinDefParams.FromSkinDef(skinDef);
+                Skins.AddSkinToCharacter(sourceBody, skinDef);
                 SkinCatalog.skinsByBody[(int) BodyCatalog.FindBodyIndex(sourceBody)] = skinController.skins;
             }
         }
