@@ -279,15 +279,15 @@ namespace BriviTix
         {
             var ArtiPrefab = BodyCatalog.FindBodyPrefab("MageBody");
             var user = LocalUserManager.GetFirstLocalUser();
-            var statsTele = user.userProfile.statSheet;
-            ulong highestFortyFiveNormal = 0;
-            ulong highestFortyFiveHard = 0;
+            var statSheet = user.userProfile.statSheet;
+            ulong highestWaveNormal = 0;
+            ulong highestWaveHard = 0;
             // If either stat lookup throws, the exception is swallowed and any value not yet read
             // stays 0. A 0 fails the gate below, so a failed lookup means no skin.
             try
             {
-                highestFortyFiveNormal = statsTele.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "MageBody");
-                highestFortyFiveHard = statsTele.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "MageBody");
+                highestWaveNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "MageBody");
+                highestWaveHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "MageBody");
             }
             catch (Exception)
             {
@@ -295,7 +295,7 @@ namespace BriviTix
             
             // Either difficulty is enough. The comparison is strict, so wave 51 unlocks the skin
             // and wave 50 does not.
-            if (!(highestFortyFiveNormal > 50 || highestFortyFiveHard > 50))
+            if (!(highestWaveNormal > 50 || highestWaveHard > 50))
             {
                 return;
             }
@@ -597,14 +597,14 @@ namespace BriviTix
         {
             var MercPrefab = BodyCatalog.FindBodyPrefab("MercBody");
             var user = LocalUserManager.GetFirstLocalUser();
-            var statsTele = user.userProfile.statSheet;
-            ulong highestFortyFiveNormal = 0;
-            ulong highestFortyFiveHard = 0;
+            var statSheet = user.userProfile.statSheet;
+            ulong highestWaveNormal = 0;
+            ulong highestWaveHard = 0;
             // A throwing lookup leaves the value at 0, which keeps the skin locked.
             try
             {
-                highestFortyFiveNormal = statsTele.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "MercBody");
-                highestFortyFiveHard = statsTele.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "MercBody");
+                highestWaveNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "MercBody");
+                highestWaveHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "MercBody");
             }
             catch (Exception)
             {
@@ -612,7 +612,7 @@ namespace BriviTix
             
                                     // Either record above 50 unlocks the skin. For example, 51 on
                                     // normal passes even if hard is 0.
-                                    if (!(highestFortyFiveNormal > 50 || highestFortyFiveHard > 50))
+                                    if (!(highestWaveNormal > 50 || highestWaveHard > 50))
                                     {
                                         return;
                                     }
