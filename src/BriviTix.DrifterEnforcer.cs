@@ -20,7 +20,7 @@ namespace BriviTix
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             if (bodyPrefab != null)
@@ -129,7 +129,7 @@ namespace BriviTix
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             // A missing body prefab, whether the lookup returned null or threw and was swallowed,
@@ -156,7 +156,7 @@ namespace BriviTix
                     // FindBodyPrefab above, or the lookup reads another body's record.
                     highestTowerWaveHard = userStats.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "DrifterBody"); // Drifter key in stats per body
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
 
@@ -246,7 +246,7 @@ namespace BriviTix
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             // When the prefab can't be found, this outfit is skipped quietly.
@@ -343,7 +343,7 @@ namespace BriviTix
                 //Body prefab for Drifter
                 bodyPrefab = BodyCatalog.FindBodyPrefab("DrifterBody");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             if (bodyPrefab != null)
@@ -443,7 +443,7 @@ namespace BriviTix
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             // If no body by this name is loaded, all three Enforcer outfits are skipped.
@@ -600,7 +600,7 @@ namespace BriviTix
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             if (bodyPrefab != null)
@@ -621,7 +621,7 @@ namespace BriviTix
                     // The stat key has to match the body name used for the prefab lookup.
                     highestTowerWaveHard = userStats.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "Enforcer2Body"); // Enforcer key in stats per body
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
 
@@ -767,7 +767,7 @@ namespace BriviTix
                 //Body prefab for Enforcer
                 bodyPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
             }
-            catch (Exception e) {
+            catch (Exception) {
 
             }
             if (bodyPrefab != null)

@@ -24,7 +24,7 @@ namespace BriviTix
             {
                 targetPrefab = BodyCatalog.FindBodyPrefab("Enforcer2Body");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -176,7 +176,7 @@ namespace BriviTix
             {
                 targetPrefab = BodyCatalog.FindBodyPrefab("AcolyteBody");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -295,7 +295,7 @@ namespace BriviTix
                 // A lookup failure leaves the prefab null, and a null prefab skips the skin.
                 targetPrefab = BodyCatalog.FindBodyPrefab("AcolyteBody");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -317,7 +317,7 @@ namespace BriviTix
                     highestWaveNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "AcolyteBody");
                     highestWaveHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "AcolyteBody");
                 }
-                catch(Exception ex){ }
+                catch(Exception){ }
                 
               
                 // Either wave record is enough, and both must pass strictly. For example, a best
@@ -431,7 +431,7 @@ namespace BriviTix
                 // A lookup failure leaves the prefab null, and a null prefab skips the skin.
                 targetPrefab = BodyCatalog.FindBodyPrefab("AcolyteBody");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -560,7 +560,7 @@ namespace BriviTix
                 // A lookup failure leaves the prefab null, and a null prefab skips the skin.
                 targetPrefab = BodyCatalog.FindBodyPrefab("AcolyteBody");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }

@@ -22,7 +22,7 @@ namespace BriviTix
             {
                 VoidSurvivorBody = BodyCatalog.FindBodyPrefab("VoidSurvivorBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -130,7 +130,7 @@ namespace BriviTix
             {
                 SeekerBody = BodyCatalog.FindBodyPrefab("SeekerBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -222,7 +222,7 @@ namespace BriviTix
             {
                 SeekerBody = BodyCatalog.FindBodyPrefab("SeekerBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -246,7 +246,7 @@ namespace BriviTix
                     maxNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "SeekerBody");
                     maxHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "SeekerBody");
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
                 // Both stats must exceed 50 for the early return to be skipped only if one of them
@@ -330,7 +330,7 @@ namespace BriviTix
             {
                 SeekerBody = BodyCatalog.FindBodyPrefab("SeekerBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -419,7 +419,7 @@ namespace BriviTix
             {
                 SeekerBody = BodyCatalog.FindBodyPrefab("SeekerBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -508,7 +508,7 @@ namespace BriviTix
             {
                 FalseSonBody = BodyCatalog.FindBodyPrefab("FalseSonBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -610,7 +610,7 @@ namespace BriviTix
             {
                 FalseSonBody = BodyCatalog.FindBodyPrefab("FalseSonBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -630,7 +630,7 @@ namespace BriviTix
                     maxNormal = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedNormal, "FalseSonBody");
                     maxHard = statSheet.GetStatValueULong(PerBodyStatDef.highestInfiniteTowerWaveReachedHard, "FalseSonBody");
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
 
@@ -724,7 +724,7 @@ namespace BriviTix
             {
                 FalseSonBody = BodyCatalog.FindBodyPrefab("FalseSonBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
@@ -825,7 +825,7 @@ namespace BriviTix
             {
                 FalseSonBody = BodyCatalog.FindBodyPrefab("FalseSonBody");
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
 
