@@ -2,7 +2,6 @@ using BepInEx;
 using R2API;
 using RoR2;
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering;
 
@@ -43,21 +42,20 @@ namespace BriviTix
                     var skinObject = modelSkinController.gameObject;
 
                     // Renderer infos are matched to renderers by position, so entry i always uses
-                    // modRenderers[i]. The order comes from GetComponentsInChildren with inactive
+                    // renderers[i]. The order comes from GetComponentsInChildren with inactive
                     // children included. Dropping the true argument or changing the model's
                     // hierarchy would shift every index below.
-                    var modRenderers = renderers.ToArray();
 
-                    // Blue1 and Blue2 both start from template 0 of the default skin and differ
+                    // Red1 and Red2 both start from template 0 of the default skin and differ
                     // only in the colour set next. Template indices 0, 2, 3 and 4 are read, so the
                     // default skin must have at least five renderer info templates.
-                    Material Blue1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    Material Red1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
                     // Colour values are 0 to 1 per channel, so (0.7, 0, 0) is a dark red body
-                    // tone. Blue2 at 0.85 is slightly brighter.
-                    Blue1.color = new UnityEngine.Color(0.7f, 0f, 0f);
+                    // tone. Red2 at 0.85 is slightly brighter.
+                    Red1.color = new UnityEngine.Color(0.7f, 0f, 0f);
 
-                    Material Blue2 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
-                    Blue2.color = new UnityEngine.Color(0.85f, 0f, 0f);
+                    Material Red2 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
+                    Red2.color = new UnityEngine.Color(0.85f, 0f, 0f);
 
                     Material Flag1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[2]);
                     Flag1.color = UnityEngine.Color.red;
@@ -81,34 +79,34 @@ namespace BriviTix
                             new CharacterModel.RendererInfo {
                                 // The five entries pair materials with renderers 0 to 4 in order.
                                 // Each renderer receives its own recoloured material from above.
-                                defaultMaterial = Blue1,
+                                defaultMaterial = Red1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
-                                defaultMaterial = Blue2,
+                                defaultMaterial = Red2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[4]
+                                renderer = renderers[4]
                             },
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -165,8 +163,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = RailgunnerBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // Green1 and Green2 share template 0 and differ only by colour, giving two
                     // green shades for renderers 0 and 1.
                     Material Green1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
@@ -200,31 +196,31 @@ namespace BriviTix
                                 defaultMaterial = Green1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Green2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[4]
+                                renderer = renderers[4]
                             },
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -265,8 +261,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = RailgunnerBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // The body shades come from template 0 of skin 0, while the flags below are
                     // read from skin 1. This requires the controller to hold at least two skins.
                     Material Yellow1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
@@ -300,31 +294,31 @@ namespace BriviTix
                                 defaultMaterial = Yellow1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Yellow2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[4]
+                                renderer = renderers[4]
                             },
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -367,8 +361,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = RailgunnerBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // Every material here is read from skin 0's templates, while the base skin set
                     // below is skin 1.
                     Material Yellow1 = ExtractMaterial(modelSkinController.skins[0].runtimeSkin.rendererInfoTemplates[0]);
@@ -402,31 +394,31 @@ namespace BriviTix
                                 defaultMaterial = Yellow1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Yellow2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Flag2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[3]
+                                renderer = renderers[3]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[4]
+                                renderer = renderers[4]
                             },
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -470,8 +462,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = VoidFiendBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // Pink1 is read from skin 1's template 1, so the Void Fiend controller must
                     // hold at least two skins.
                     Material Pink1 = ExtractMaterial(modelSkinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
@@ -500,19 +490,19 @@ namespace BriviTix
                                 defaultMaterial = Pink1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Pink1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Whiteish2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -562,8 +552,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = VoidFiendBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // Orange1 and Orange2 share skin 1's template 1. Only Orange1 is assigned
                     // below, to renderers 0 and 1.
                     Material Orange1 = ExtractMaterial(modelSkinController.skins[1].runtimeSkin.rendererInfoTemplates[1]);
@@ -590,19 +578,19 @@ namespace BriviTix
                                 defaultMaterial = Orange1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Orange1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -647,8 +635,6 @@ namespace BriviTix
                     ModelSkinController modelSkinController = VoidFiendBodyPrefab.GetComponentInChildren<ModelSkinController>();
                     var skinObject = modelSkinController.gameObject;
 
-                    var modRenderers = renderers.ToArray();
-
                     // Materials are drawn from both skins: Red1 and White1 from skin 1, and Red2
                     // from skin 0. Both skins must exist on the controller.
                     Material Red1 = ExtractMaterial(modelSkinController.skins[1].runtimeSkin.rendererInfoTemplates[0]);
@@ -674,19 +660,19 @@ namespace BriviTix
                                 defaultMaterial = Red1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[0]
+                                renderer = renderers[0]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = Red2,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[1]
+                                renderer = renderers[1]
                             },
                             new CharacterModel.RendererInfo {
                                 defaultMaterial = White1,
                                 defaultShadowCastingMode = ShadowCastingMode.On,
                                 ignoreOverlays = false,
-                                renderer = modRenderers[2]
+                                renderer = renderers[2]
                             }
                         },
                         MeshReplacements = new SkinDef.MeshReplacement[] { },
