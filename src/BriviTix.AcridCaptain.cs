@@ -37,7 +37,7 @@ namespace BriviTix
                 // Passing true also includes inactive children. The RendererInfos below refer to
                 // renderers by their position in this list, so the array order must match the
                 // body's hierarchy.
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -78,21 +78,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -154,7 +154,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[37] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -191,21 +191,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -244,7 +244,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[38] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -281,21 +281,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -334,7 +334,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[39] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -371,21 +371,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -425,7 +425,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[40] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -465,21 +465,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[3]
+                            renderer = renderers[3]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[6]
+                            renderer = renderers[6]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -529,7 +529,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[41] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -566,21 +566,21 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[3]
+                            renderer = renderers[3]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[6]
+                            renderer = renderers[6]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -620,7 +620,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[42] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -663,42 +663,42 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[3]
+                            renderer = renderers[3]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[6]
+                            renderer = renderers[6]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material6,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[4]
+                            renderer = renderers[4]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]
@@ -738,7 +738,7 @@ namespace BriviTix
             {
                 HaveGrantedSkins[43] = true;
 
-                Renderer[] existingRendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+                Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
                 ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
 
@@ -787,49 +787,49 @@ namespace BriviTix
                             defaultMaterial = material1,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[0]
+                            renderer = renderers[0]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material2,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[1]
+                            renderer = renderers[1]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material3,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[2]
+                            renderer = renderers[2]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material4,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[3]
+                            renderer = renderers[3]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material6,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[5]
+                            renderer = renderers[5]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material5,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[6]
+                            renderer = renderers[6]
                         },
                         new CharacterModel.RendererInfo
                         {
                             defaultMaterial = material7,
                             defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                             ignoreOverlays = false,
-                            renderer = existingRendererInfos[4]
+                            renderer = renderers[4]
                         }
                     },
                     MeshReplacements = new SkinDef.MeshReplacement[]

@@ -232,7 +232,7 @@ namespace BriviTix {
 			HaveGrantedSkins[0] = true;
 			// Includes inactive renderers, so the fixed indices below (0, 3, 6) stay stable
 			// whether or not parts of the model are currently shown.
-			Renderer[] rendererInfo = commandoBody.GetComponentsInChildren<Renderer>(true);
+			Renderer[] renderers = commandoBody.GetComponentsInChildren<Renderer>(true);
 			ModelSkinController skinController = commandoBody.GetComponentInChildren<ModelSkinController>();
 			GameObject model = skinController.gameObject;
 			//get materials
@@ -259,19 +259,19 @@ namespace BriviTix {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[0],
+						renderer = renderers[0],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[3],
+						renderer = renderers[3],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[0],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[6],
+						renderer = renderers[6],
 					}
 				},
 				MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -306,7 +306,7 @@ namespace BriviTix {
 			// Needs more than 50 waves on either difficulty; exactly 50 on both does not unlock.
 			if (!shouldUnlockEverything && normalRec <= 50 && hardRec <= 50) return;
             HaveGrantedSkins[1] = true;
-			Renderer[] rendererInfo = commandoBody.GetComponentsInChildren<Renderer>(true);
+			Renderer[] renderers = commandoBody.GetComponentsInChildren<Renderer>(true);
 			ModelSkinController skinController = commandoBody.GetComponentInChildren<ModelSkinController>();
 			GameObject model = skinController.gameObject;
 			//get materials
@@ -329,7 +329,7 @@ namespace BriviTix {
 						defaultMaterial = mat[0],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[6],
+						renderer = renderers[6],
 					}
 				},
 				MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -351,7 +351,7 @@ namespace BriviTix {
 			// Grants at eclipse level 5 or higher.
 			if (!shouldUnlockEverything && eclipseLevel < 5) return;
             HaveGrantedSkins[2] = true;
-			Renderer[] rendererInfo = commandoBody.GetComponentsInChildren<Renderer>(true);
+			Renderer[] renderers = commandoBody.GetComponentsInChildren<Renderer>(true);
 			ModelSkinController skinController = commandoBody.GetComponentInChildren<ModelSkinController>();
 			GameObject model = skinController.gameObject;
 			//get materials
@@ -375,19 +375,19 @@ namespace BriviTix {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[0],
+						renderer = renderers[0],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[3],
+						renderer = renderers[3],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[0],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[6],
+						renderer = renderers[6],
 					}
 				},
 				MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -409,7 +409,7 @@ namespace BriviTix {
 			// Grants at eclipse level 7 or higher, the highest tier checked for Commando.
 			if (!shouldUnlockEverything && eclipseLevel < 7) return;
             HaveGrantedSkins[3] = true;
-			Renderer[] rendererInfo = commandoBody.GetComponentsInChildren<Renderer>(true);
+			Renderer[] renderers = commandoBody.GetComponentsInChildren<Renderer>(true);
 			ModelSkinController skinController = commandoBody.GetComponentInChildren<ModelSkinController>();
 			GameObject model = skinController.gameObject;
 			//get materials
@@ -434,19 +434,19 @@ namespace BriviTix {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[0],
+						renderer = renderers[0],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[3],
+						renderer = renderers[3],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[0],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[6],
+						renderer = renderers[6],
 					}
 				},
 				MeshReplacements = new SkinDef.MeshReplacement[] { },
@@ -468,7 +468,7 @@ namespace BriviTix {
 			// Grants at eclipse level 3 or higher.
 			if (!shouldUnlockEverything && eclipseLevel < 3) return;
             HaveGrantedSkins[4] = true;
-			Renderer[] rendererInfo = huntressBody.GetComponentsInChildren<Renderer>(true);
+			Renderer[] renderers = huntressBody.GetComponentsInChildren<Renderer>(true);
 			ModelSkinController skinController = huntressBody.GetComponentInChildren<ModelSkinController>();
 			GameObject model = skinController.gameObject;
 			//get materials
@@ -496,19 +496,19 @@ namespace BriviTix {
 						defaultMaterial = mat[2],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[1],
+						renderer = renderers[1],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[0],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[10],
+						renderer = renderers[10],
 					},
 					new CharacterModel.RendererInfo {
 						defaultMaterial = mat[1],
 						defaultShadowCastingMode = ShadowCastingMode.On,
 						ignoreOverlays = false,
-						renderer = rendererInfo[11],
+						renderer = renderers[11],
 					}
 				},
 				MeshReplacements = new SkinDef.MeshReplacement[] { },
